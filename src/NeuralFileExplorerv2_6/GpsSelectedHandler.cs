@@ -6,4 +6,11 @@ namespace NeuralFileExplorerv2_6
     /// Delegate that is similar to GpsSelectedHandler - but for Multi-Magnetometer data output file
     /// </summary>
     public delegate void MultiMagCheckHandler(object sender, MultiMagCheckArgs e);
+
+    /// <summary>
+    /// Arguments of MultiMagCheckHandler.
+    /// </summary>
+    public class MultiMagCheckArgs : EventArgs
+    {
+    }
 }
