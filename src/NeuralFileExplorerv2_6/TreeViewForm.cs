@@ -36,7 +36,6 @@ namespace NeuralFileExplorerv2_6
             this.treeView1.NodeMouseClick += this.treeView1_NodeMouseClick;
             this.treeView1.BeforeCollapse += this.treeView1_BeforeCollapse;
             this.treeView1.BeforeExpand += this.treeView1_BeforeExpand;
-            this.treeView1.BeginUpdate();
 
         }
 
