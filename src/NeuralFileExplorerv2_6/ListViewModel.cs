@@ -507,6 +507,8 @@ namespace NeuralFileExplorerv2_6
 
             var numChannels = new List<int>(1000);
             var types = new List<string>(1000);
+            var samplingFrequencies = new List<float>(1000);
+            var expectedLengthsInMs = new List<int>(1000);
 
             int channelNum = -1;
             int currentFileIdx = 0;
@@ -598,6 +600,8 @@ namespace NeuralFileExplorerv2_6
                 types.Add(fileLengthRanges.DataTypesPresent);
                 blocksToCombineIndices.Add(combinedBlocksIndices);
                 numChannels.Add(fileLengthRanges.NumChannels);
+                samplingFrequencies.Add(fileLengthRanges.SamplingFrequency);
+                expectedLengthsInMs.Add(fileLengthRanges.ExpectedLengthInMs);
             }
 
             List<DeuteronFileInfo> allFileInfo = new List<DeuteronFileInfo>(5000);
@@ -625,10 +629,9 @@ namespace NeuralFileExplorerv2_6
                             thisFileIdx = -2;
                             break;
                     }
-                    // The sampling frequency and expected length here come from the last file
-                    // examined in the grouping loop, not from group i. Channel count and data
-                    // types are stored per group.
-                    allFileInfo.Add(new DeuteronFileInfo(sortedFiles[channel], numChannels[i], thisFileIdx, fileLengthRanges.SamplingFrequency, types[i], fileLengthRanges.ExpectedLengthInMs, dataFileType));
+                    // Channel count, sampling frequency, data types and expected length are
+                    // stored per group, from the group's first file.
+                    allFileInfo.Add(new DeuteronFileInfo(sortedFiles[channel], numChannels[i], thisFileIdx, samplingFrequencies[i], types[i], expectedLengthsInMs[i], dataFileType));
                 }
                 // dataFileType holds the type of the group's last file only. Only groups ending in
                 // a data file advance the tree index, so -1 and -2 entries take no index.
