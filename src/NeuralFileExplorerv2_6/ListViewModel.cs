@@ -128,10 +128,9 @@ namespace NeuralFileExplorerv2_6
                                 {
                                     int failedMessage = indexsOfMessagesFailedChecksum[i];
                                     // This maps a byte offset back to a file. It uses the first
-                                    // file whose recorded end offset is not below the failure,
-                                    // then shifts by start, which is the file index at the last
-                                    // flush.
-                                    int file = fileEndGpsIndices.FindLastIndex(x => x < failedMessage) + 1;
+                                    // file whose recorded end offset is above the failure, then
+                                    // shifts by start, which is the file index at the last flush.
+                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage) + 1;
                                     file = file + start;
 
                                     string messageToDisplay = selectedFiles[file];
@@ -197,7 +196,7 @@ namespace NeuralFileExplorerv2_6
                                 for (int i = 0; i < indexsOfMessagesFailedChecksum.Count; i++)
                                 {
                                     int failedMessage = indexsOfMessagesFailedChecksum[i];
-                                    int file = fileEndGpsIndices.FindLastIndex(x => x < failedMessage) + 1;
+                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage) + 1;
                                     file = file + start;
 
                                     string messageToDisplay = selectedFiles[file];
