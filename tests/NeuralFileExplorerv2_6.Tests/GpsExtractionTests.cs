@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace NeuralFileExplorerv2_6.Tests
+{
+    public class GpsExtractionTests
+    {
+        private const int BlockSize = 256;
+
+        /// <summary>
+        /// Writes a DF1 file whose GPS segment starts after the header and holds one
+        /// length-prefixed chunk a block.
+        /// </summary>
+        private static void WriteGpsFile(string path, params string[] chunks)
+        {
+            byte[] file = new byte[108 + (chunks.Length * BlockSize)];
+            TestFiles.Df1Header(1000, BlockSize, 7, 108, 2048).CopyTo(file, 0);
+            for (int i = 0; i < chunks.Length; i++)
+            {
+                byte[] chunk = Encoding.ASCII.GetBytes(chunks[i]);
+                BitConverter.GetBytes((ushort)chunk.Length).CopyTo(file, 108 + (i * BlockSize));
+                chunk.CopyTo(file, 108 + (i * BlockSize) + 2);
+            }
+            File.WriteAllBytes(path, file);
+        }
+
+        [Fact]
+        public void ExtractsNmeaPayloadsInOrderAndNamesTheFileOfAFailedChecksum()
+        {
+            string folder = TestFiles.CreateFolder();
+            string first = Path.Combine(folder, "first.DF1");
+            string second = Path.Combine(folder, "second.DF1");
+            string output = Path.Combine(folder, "out.nmea");
+            string[] firstChunks = { TestFiles.Nmea("GPGGA,120000,4807.038,N"), TestFiles.Nmea("GPRMC,120001,A") };
+            string good = TestFiles.Nmea("GPGGA,120002,4807.040,N");
+            string bad = good.Substring(0, good.IndexOf('*') + 1) + "00\r\n";
+            string[] secondChunks = { bad, TestFiles.Nmea("GPRMC,120003,A") };
+            WriteGpsFile(first, firstChunks);
+            WriteGpsFile(second, secondChunks);
+
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (ListViewSourceForm form = new ListViewSourceForm())
+            {
+                new ListViewModel(form);
+                form.ExtractGps(new List<string> { first, second }, gpsType.Nmea, output);
+                TestFiles.WaitFor(form);
+
+                Assert.Equal(string.Concat(firstChunks.Concat(secondChunks)), File.ReadAllText(output));
+                ListBox messages = form.Controls.OfType<ListBox>().Single();
+                Assert.Equal(new[] { $"Failed Checksum in file {second}", "Finished writing data to files." }, messages.Items.Cast<string>());
+
+                form.ExtractGps(new List<string> { first, second }, gpsType.Nmea, string.Empty);
+                TestFiles.WaitFor(form);
+                Assert.Equal(2, messages.Items.Count);
+                Assert.Equal(new[] { first, output, second }, Directory.GetFiles(folder).OrderBy(x => x));
+            }
+            Directory.Delete(folder, true);
+        }
+    }
+}
