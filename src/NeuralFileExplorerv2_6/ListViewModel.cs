@@ -162,7 +162,7 @@ namespace NeuralFileExplorerv2_6
                     start = fileIdx;
 
                 }
-                else if (fileIdx == (selectedFiles.Count - 1))
+                if (fileIdx == (selectedFiles.Count - 1))
                 {
                     var path = System.IO.Path.ChangeExtension(saveFile, null);
                     if (gpsProcessor.thisGpsType != gpsType.noChecksum)

@@ -62,5 +62,44 @@ namespace NeuralFileExplorerv2_6.Tests
             }
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void WritesTheBytesCarriedOverWhenTheLastFileFillsABatch()
+        {
+            string folder = TestFiles.CreateFolder();
+            string output = Path.Combine(folder, "big.bin");
+            Random random = new Random(1);
+            List<string> files = new List<string>();
+            List<byte> payloads = new List<byte>();
+            // Only the second file takes the GPS bytes past 2^24 + 5000: 8195 blocks of 2048.
+            foreach (int blocks in new[] { 1, 8194 })
+            {
+                byte[] file = new byte[108 + (blocks * 2050)];
+                TestFiles.Df1Header(25000, 2050, 7, 108, 2048).CopyTo(file, 0);
+                for (int i = 0; i < blocks; i++)
+                {
+                    byte[] payload = new byte[2048];
+                    random.NextBytes(payload);
+                    BitConverter.GetBytes((ushort)2048).CopyTo(file, 108 + (i * 2050));
+                    payload.CopyTo(file, 110 + (i * 2050));
+                    payloads.AddRange(payload);
+                }
+                files.Add(Path.Combine(folder, $"big{files.Count + 1}.DF1"));
+                File.WriteAllBytes(files.Last(), file);
+            }
+
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (ListViewSourceForm form = new ListViewSourceForm())
+            {
+                new ListViewModel(form);
+                form.ExtractGps(files, gpsType.noChecksum, output);
+                TestFiles.WaitFor(form);
+
+                Assert.True(payloads.SequenceEqual(File.ReadAllBytes(output)));
+                ListBox messages = form.Controls.OfType<ListBox>().Single();
+                Assert.Equal("Finished writing data to files.", messages.Items.Cast<string>().LastOrDefault());
+            }
+            Directory.Delete(folder, true);
+        }
     }
 }
