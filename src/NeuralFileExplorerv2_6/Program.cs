@@ -16,6 +16,7 @@ namespace NeuralFileExplorerv2_6
         private static void Main()
         {
             Application.EnableVisualStyles();
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message);
             TreeViewForm treeViewForm = new TreeViewForm();
             ListViewSourceForm listViewSourceForm = new ListViewSourceForm();
             treeViewForm.DesiredFileExtensions = Enum.GetNames(typeof(FileTypes)).Select(x => "." + x).ToList();
