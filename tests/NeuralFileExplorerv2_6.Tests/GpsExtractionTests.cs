@@ -14,18 +14,25 @@ namespace NeuralFileExplorerv2_6.Tests
         private const int BlockSize = 256;
 
         /// <summary>
-        /// Writes a DF1 file whose GPS segment starts after the header and holds one
-        /// length-prefixed chunk a block.
+        /// Writes ASCII chunks into a DF1 file of BlockSize-byte blocks.
         /// </summary>
         private static void WriteGpsFile(string path, params string[] chunks)
         {
-            byte[] file = new byte[108 + (chunks.Length * BlockSize)];
-            TestFiles.Df1Header(1000, BlockSize, 7, 108, 2048).CopyTo(file, 0);
+            WriteGpsFile(path, BlockSize, chunks.Select(x => Encoding.ASCII.GetBytes(x)).ToArray());
+        }
+
+        /// <summary>
+        /// Writes a DF1 file whose GPS segment starts after the header and holds one
+        /// length-prefixed chunk a block.
+        /// </summary>
+        private static void WriteGpsFile(string path, int blockSize, byte[][] chunks)
+        {
+            byte[] file = new byte[108 + (chunks.Length * blockSize)];
+            TestFiles.Df1Header(1000, blockSize, 7, 108, 2048).CopyTo(file, 0);
             for (int i = 0; i < chunks.Length; i++)
             {
-                byte[] chunk = Encoding.ASCII.GetBytes(chunks[i]);
-                BitConverter.GetBytes((ushort)chunk.Length).CopyTo(file, 108 + (i * BlockSize));
-                chunk.CopyTo(file, 108 + (i * BlockSize) + 2);
+                BitConverter.GetBytes((ushort)chunks[i].Length).CopyTo(file, 108 + (i * blockSize));
+                chunks[i].CopyTo(file, 108 + (i * blockSize) + 2);
             }
             File.WriteAllBytes(path, file);
         }
@@ -74,18 +81,15 @@ namespace NeuralFileExplorerv2_6.Tests
             // Only the second file takes the GPS bytes past 2^24 + 5000: 8195 blocks of 2048.
             foreach (int blocks in new[] { 1, 8194 })
             {
-                byte[] file = new byte[108 + (blocks * 2050)];
-                TestFiles.Df1Header(25000, 2050, 7, 108, 2048).CopyTo(file, 0);
+                byte[][] chunks = new byte[blocks][];
                 for (int i = 0; i < blocks; i++)
                 {
-                    byte[] payload = new byte[2048];
-                    random.NextBytes(payload);
-                    BitConverter.GetBytes((ushort)2048).CopyTo(file, 108 + (i * 2050));
-                    payload.CopyTo(file, 110 + (i * 2050));
-                    payloads.AddRange(payload);
+                    chunks[i] = new byte[2048];
+                    random.NextBytes(chunks[i]);
+                    payloads.AddRange(chunks[i]);
                 }
                 files.Add(Path.Combine(folder, $"big{files.Count + 1}.DF1"));
-                File.WriteAllBytes(files.Last(), file);
+                WriteGpsFile(files.Last(), 2050, chunks);
             }
 
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
