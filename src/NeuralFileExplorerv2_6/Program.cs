@@ -11,6 +11,7 @@ namespace NeuralFileExplorerv2_6
     {
         /// <summary>
         /// Shows the folder window and runs the list window, joined through ListViewModel.
+        /// An exception on the window thread is shown in a message box, and the program goes on.
         /// </summary>
         [STAThread]
         private static void Main()
