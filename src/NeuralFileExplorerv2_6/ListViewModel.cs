@@ -460,7 +460,14 @@ namespace NeuralFileExplorerv2_6
             FileInfo[] files = new FileInfo[0];
             if (fileInfo.Exists)
             {
-                files = fileInfo.GetFiles();
+                try
+                {
+                    files = fileInfo.GetFiles();
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // A folder that can't be listed gives no files, as it gives the tree no children.
+                }
             }
 
             var filteredFiles = new List<FileInfo>(5000);

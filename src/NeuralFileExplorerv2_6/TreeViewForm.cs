@@ -351,7 +351,8 @@ namespace NeuralFileExplorerv2_6
         /// <summary>
         /// Resyncs only expanded nodes, depth first; collapsed branches are updated when they next
         /// expand. New entries are added before recursing, and stale ones are removed afterwards
-        /// against a fresh listing.
+        /// against a fresh listing. A folder deleted since it was expanded keeps its nodes until its
+        /// parent removes it.
         /// </summary>
         private void UpdateNodes(TreeNode baseNode)
         {
@@ -365,7 +366,10 @@ namespace NeuralFileExplorerv2_6
                     this.UpdateNodes(baseNode.Nodes[i]);
                 }
 
-                this.RemoveNodes(baseNode, info.GetDirectories(), info.GetFiles());
+                if (info.Exists)
+                {
+                    this.RemoveNodes(baseNode, info.GetDirectories(), info.GetFiles());
+                }
             }
 
         }
@@ -402,7 +406,7 @@ namespace NeuralFileExplorerv2_6
         /// <summary>
         /// Adds missing children but never removes any; stale entries are removed only through
         /// RefreshNodes. A node whose Tag is not an existing folder, such as a file, is left
-        /// untouched.
+        /// untouched, and so is a folder that can't be listed.
         /// </summary>
         private void UpdateChildNodes(TreeNode rootNode)
         {
@@ -412,7 +416,14 @@ namespace NeuralFileExplorerv2_6
                 // From here on, Tag is a DirectoryInfo. Readers rely on ToString() returning the
                 // path whether Tag holds this or a string.
                 rootNode.Tag = nodeInfo;
-                GetDirectoriesAndFiles(nodeInfo.GetDirectories(), nodeInfo.GetFiles(), rootNode);
+                try
+                {
+                    GetDirectoriesAndFiles(nodeInfo.GetDirectories(), nodeInfo.GetFiles(), rootNode);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    return;
+                }
             }
         }
 

@@ -14,7 +14,7 @@ namespace NeuralFileExplorerv2_6.Tests
         public void ExpandsSelectsAndRefreshesAFolderReachedFromItsDrive()
         {
             string folder = TestFiles.CreateFolder();
-            Directory.CreateDirectory(Path.Combine(folder, "sub"));
+            Directory.CreateDirectory(Path.Combine(folder, "sub", "inner"));
             File.WriteAllText(Path.Combine(folder, "old.DAT"), string.Empty);
             List<string> extensions = new List<string> { ".DAT" };
             TreeSelectNodeArgs selected = null;
@@ -45,6 +45,12 @@ namespace NeuralFileExplorerv2_6.Tests
                 File.Delete(Path.Combine(folder, "old.DAT"));
                 form.Controls.OfType<Button>().Single().PerformClick();
                 Assert.Equal(new[] { "new.DAT", "sub" }, node.Nodes.Cast<TreeNode>().Select(x => x.Name).OrderBy(x => x));
+
+                // A folder deleted while it is expanded goes at the next refresh.
+                node.Nodes["sub"].Expand();
+                Directory.Delete(Path.Combine(folder, "sub"), true);
+                form.Controls.OfType<Button>().Single().PerformClick();
+                Assert.Equal(new[] { "new.DAT" }, node.Nodes.Cast<TreeNode>().Select(x => x.Name));
             }
             Directory.Delete(folder, true);
         }
