@@ -103,6 +103,10 @@ namespace NeuralFileExplorerv2_6
                     (gpsSegmentStart, gpsSegmentLength) = GetSegmentInfo(headerBytes, DataTypes.GPS_Reserved);
                     gpsProcessor.ExtractGps(gpsSegmentStart, gpsSegmentLength, data, blockEndGpsIndices, gpsBytes, fileEndGpsIndices, fileIdx, numChannels);
                 }
+                else
+                {
+                    fileEndGpsIndices.Add(gpsBytes.Count);
+                }
 
                 // A batch is 2^24 = 16,777,216 bytes. The 5000-byte margin means a flush happens
                 // only when something remains to carry over.
@@ -127,10 +131,12 @@ namespace NeuralFileExplorerv2_6
                                 for (int i = 0; i < indexsOfMessagesFailedChecksum.Count; i++)
                                 {
                                     int failedMessage = indexsOfMessagesFailedChecksum[i];
-                                    // This maps a byte offset back to a file. It uses the first
-                                    // file whose recorded end offset is above the failure, then
-                                    // shifts by start, which is the file index at the last flush.
-                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage) + 1;
+                                    // This maps a byte offset back to a file. The offset is into
+                                    // the checked bytes, which begin at the first start. It uses
+                                    // the first file whose recorded end offset is above the
+                                    // failure, then shifts by start, which is the file index at
+                                    // the last flush.
+                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage + messagesStarts[0]) + 1;
                                     file = file + start;
 
                                     string messageToDisplay = selectedFiles[file];
@@ -148,7 +154,7 @@ namespace NeuralFileExplorerv2_6
                     gpsBytes.Clear();
                     gpsBytes.AddRange(gpsData);
 
-                    WriteDataToFile(saveFile, gpsBytesToWrite, batchSize);
+                    if (WriteDataToFile(saveFile, gpsBytesToWrite, batchSize, e.BgWorker) < 0) { return; }
 
                     // Only the last entry survives each trim. The file end is reset to the carried
                     // byte count, and block ends are shifted by the bytes already written.
@@ -170,21 +176,29 @@ namespace NeuralFileExplorerv2_6
                         // All messages come in pairs of start and end, so we will get a straddled ends list and starts list
                         // with the same, but offset, number of elements). This is important when I split the gps bytes and checksum bytes.
                         var gpsMessageStartsIdxs = gpsProcessor.GetMessageStarts(gpsBytes.ToArray());
-                        var gpsMessageEndsIdxs = gpsProcessor.GetMessageEnds(gpsBytes.ToArray());
-                        if (gpsMessageStartsIdxs.Count > 0 && gpsMessageEndsIdxs.Count > 0)
+                        // UBX has no end marker: a frame carries its own length.
+                        var gpsMessageEndsIdxs = gpsProcessor.thisGpsType == gpsType.Ubx ? new List<int>() : gpsProcessor.GetMessageEnds(gpsBytes.ToArray());
+                        // A flush can split a message, and a recording can begin inside one, so an
+                        // end before the first start belongs to no message here.
+                        gpsMessageEndsIdxs.RemoveAll(x => x < gpsMessageStartsIdxs.FirstOrDefault());
+                        if (gpsMessageStartsIdxs.Count > 0 && (gpsMessageEndsIdxs.Count > 0 || gpsProcessor.thisGpsType == gpsType.Ubx))
                         {
                             var gpsBytesToCheck = new byte[100];
+                            if (gpsProcessor.thisGpsType == gpsType.Ubx)
+                            {
+                                // Every frame from the first start on; EvaluateGpsCheckSums skips
+                                // one that is cut off at the end.
+                                gpsBytesToCheck = gpsBytes.ToArray().SubArray(gpsMessageStartsIdxs[0], gpsBytes.Count - gpsMessageStartsIdxs[0]);
+                            }
                             // This branch applies when there is no end marker for the last start,
                             // or when the last message's two checksum characters are not yet all
                             // in the buffer. It checks every message up to, but not including, the
                             // last start.
-                            if ((gpsMessageEndsIdxs.Count < gpsMessageStartsIdxs.Count) | (gpsBytes.Count < (gpsMessageEndsIdxs[gpsMessageEndsIdxs.Count - 1] + 2)))
-                            // For a ubx, the checksum is embedded in the message so there will be one less thing in the endMessageIndices
+                            else if ((gpsMessageEndsIdxs.Count < gpsMessageStartsIdxs.Count) | (gpsBytes.Count < (gpsMessageEndsIdxs[gpsMessageEndsIdxs.Count - 1] + 3)))
                             {
                                 gpsBytesToCheck = gpsBytes.ToArray().SubArray(gpsMessageStartsIdxs[0], gpsMessageStartsIdxs[gpsMessageStartsIdxs.Count - 1] - gpsMessageStartsIdxs[0]);
                             }
                             else if (gpsMessageEndsIdxs.Count == gpsMessageStartsIdxs.Count)
-                            // For a ubx, the checksum is embedded in the message so there will be one less thing in the endMessageIndices
                             {
                                 // The length runs up to the last '*' and includes the two hex
                                 // checksum characters after it. That is why 1 + 2 is added.
@@ -196,7 +210,7 @@ namespace NeuralFileExplorerv2_6
                                 for (int i = 0; i < indexsOfMessagesFailedChecksum.Count; i++)
                                 {
                                     int failedMessage = indexsOfMessagesFailedChecksum[i];
-                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage) + 1;
+                                    int file = fileEndGpsIndices.FindLastIndex(x => x <= failedMessage + gpsMessageStartsIdxs[0]) + 1;
                                     file = file + start;
 
                                     string messageToDisplay = selectedFiles[file];
@@ -209,7 +223,7 @@ namespace NeuralFileExplorerv2_6
 
                     // Appends to the output file. Data from earlier runs with the same name stays
                     // in front of it.
-                    if (WriteDataToFile(saveFile, gpsBytes.ToArray(), gpsBytes.Count) > 0)
+                    if (WriteDataToFile(saveFile, gpsBytes.ToArray(), gpsBytes.Count, e.BgWorker) > 0)
                     {
                         e.BgWorker.ReportProgress(fileIdx + 1, "Finished writing data to files.");
                     }
@@ -286,19 +300,19 @@ namespace NeuralFileExplorerv2_6
                         // first make a list of all the starts of tyhe messages that match the right pattern
                         for (int i = 0; i < gpsMessageStartIndices.Count; i++)
                         {
-                            if (bgWorker.CancellationPending) { return indicesOfMessagesFailedChecksum; }
+                            if (bgWorker.CancellationPending) { break; }
                             uint CK_A = 0;
                             uint CK_B = 0;
                             var startIdx = gpsMessageStartIndices[i];
                             // The UBX payload length is a little-endian ushort at offset 4, after
                             // the sync bytes, class and id. The frame is 6 header bytes, then the
-                            // payload, then CK_A and CK_B.
-                            int messageLength = BitConverter.ToUInt16(gpsBytes, startIdx + 4);
+                            // payload, then CK_A and CK_B. A frame cut inside its header counts as
+                            // an empty payload, which the bounds check below rejects.
+                            int messageLength = startIdx + gpsPrePayloadBytes <= gpsBytes.Length ? BitConverter.ToUInt16(gpsBytes, startIdx + 4) : 0;
                             var endMessageIdx = startIdx + gpsPrePayloadBytes + messageLength;
-                            // The bounds check rejects a frame whose payload runs past the buffer.
-                            // If endMessageIdx equals the length, the checksum bytes are still
-                            // read past the end.
-                            if (endMessageIdx > gpsBytes.Length)
+                            // The bounds check rejects a frame whose payload or two checksum bytes
+                            // run past the buffer.
+                            if (endMessageIdx + 2 > gpsBytes.Length)
                             {
                                 if (!showedWarning)
                                 {
@@ -326,12 +340,9 @@ namespace NeuralFileExplorerv2_6
                                 showedWarning = true;
                             }
                             bgWorker.ReportProgress(i);
-                            if ((i + 1) == gpsMessageStartIndices.Count)
-                            {
-                                ListViewSourceForm.progressBarForm.Close();
-                                ListViewSourceForm.progressBarForm.Dispose();
-                            }
                         }
+                        ListViewSourceForm.progressBarForm.Close();
+                        ListViewSourceForm.progressBarForm.Dispose();
                         break;
                     case gpsType.Nmea:
                         List<int> gpsMessageEndIndicies = gpsBytes.ToArray().FindSubarray(endGpsMessageNmea);
@@ -831,7 +842,7 @@ namespace NeuralFileExplorerv2_6
             return (int)((float)numBytesInFile / numChannels * numBytesLabeledAsNeural);
         }
 
-        private int WriteDataToFile(string saveFileName, byte[] bytesToWrite, int fileSize)
+        private int WriteDataToFile(string saveFileName, byte[] bytesToWrite, int fileSize, BackgroundWorker bgWorker)
         {
             DriveInfo drive = new DriveInfo(Path.GetPathRoot(saveFileName));
             long reportedFreeBytes = drive.AvailableFreeSpace;
@@ -854,8 +865,9 @@ namespace NeuralFileExplorerv2_6
                     }
                     return 1;
                 }
-                catch
+                catch (Exception ex)
                 {
+                    bgWorker.ReportProgress(0, $"Unable to write to {saveFileName}: {ex.Message}");
                     return -1;
                 }
             }

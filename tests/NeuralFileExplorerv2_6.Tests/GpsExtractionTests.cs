@@ -44,7 +44,8 @@ namespace NeuralFileExplorerv2_6.Tests
             string first = Path.Combine(folder, "first.DF1");
             string second = Path.Combine(folder, "second.DF1");
             string output = Path.Combine(folder, "out.nmea");
-            string[] firstChunks = { TestFiles.Nmea("GPGGA,120000,4807.038,N"), TestFiles.Nmea("GPRMC,120001,A") };
+            // The recording begins inside a sentence.
+            string[] firstChunks = { "0.5,M*4A\r\n" + TestFiles.Nmea("GPGGA,120000,4807.038,N"), TestFiles.Nmea("GPRMC,120001,A") };
             string good = TestFiles.Nmea("GPGGA,120002,4807.040,N");
             string bad = good.Substring(0, good.IndexOf('*') + 1) + "00\r\n";
             string[] secondChunks = { bad, TestFiles.Nmea("GPRMC,120003,A") };
@@ -66,6 +67,48 @@ namespace NeuralFileExplorerv2_6.Tests
                 TestFiles.WaitFor(form);
                 Assert.Equal(2, messages.Items.Count);
                 Assert.Equal(new[] { first, output, second }, Directory.GetFiles(folder).OrderBy(x => x));
+
+                // This recording ends after the first checksum character of a sentence.
+                string cut = Path.Combine(folder, "cut.DF1");
+                WriteGpsFile(cut, bad, good.Substring(0, good.IndexOf('*') + 2));
+                form.ExtractGps(new List<string> { cut }, gpsType.Nmea, cut + ".nmea");
+                TestFiles.WaitFor(form);
+                Assert.Equal(new[] { $"Failed Checksum in file {cut}", "Finished writing data to files." }, messages.Items.Cast<string>().Skip(2));
+
+                form.ExtractGps(new List<string> { first }, gpsType.noChecksum, folder);
+                TestFiles.WaitFor(form);
+                Assert.StartsWith($"Unable to write to {folder}: ", messages.Items.Cast<string>().Last());
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ChecksUbxFramesUpToOneCutOffAtTheEnd()
+        {
+            string folder = TestFiles.CreateFolder();
+            byte[] good = TestFiles.Ubx(1, 2, 3, 4);
+            byte[] bad = TestFiles.Ubx(5, 6, 7, 8);
+            bad[bad.Length - 1] ^= 1;
+            byte[] last = TestFiles.Ubx(9, 10, 11, 12);
+
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (ListViewSourceForm form = new ListViewSourceForm())
+            {
+                new ListViewModel(form);
+                ListBox messages = form.Controls.OfType<ListBox>().Single();
+                // The last frame is cut before its checksum bytes, then inside its header.
+                foreach (int length in new[] { last.Length - 2, 4 })
+                {
+                    string file = Path.Combine(folder, $"ubx{length}.DF1");
+                    string output = Path.Combine(folder, $"ubx{length}.ubx");
+                    byte[][] chunks = { good, bad, last.Take(length).ToArray() };
+                    WriteGpsFile(file, BlockSize, chunks);
+                    form.ExtractGps(new List<string> { file }, gpsType.Ubx, output);
+                    TestFiles.WaitFor(form);
+
+                    Assert.True(chunks.SelectMany(x => x).SequenceEqual(File.ReadAllBytes(output)));
+                    Assert.Equal(new[] { $"Failed Checksum in file {file}", "Finished writing data to files." }, messages.Items.Cast<string>().Skip(messages.Items.Count - 2));
+                }
             }
             Directory.Delete(folder, true);
         }

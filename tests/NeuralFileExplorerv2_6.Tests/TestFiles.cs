@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -44,6 +45,26 @@ namespace NeuralFileExplorerv2_6.Tests
         {
             int checksum = Encoding.ASCII.GetBytes(body).Aggregate(0, (x, b) => x ^ b);
             return "$" + body + "*" + checksum.ToString("X2") + "\r\n";
+        }
+
+        /// <summary>
+        /// A UBX frame of class 1 and id 7 with the Fletcher checksum of its class to its payload.
+        /// </summary>
+        internal static byte[] Ubx(params byte[] payload)
+        {
+            List<byte> frame = new List<byte> { 0xB5, 0x62, 1, 7 };
+            frame.AddRange(BitConverter.GetBytes((ushort)payload.Length));
+            frame.AddRange(payload);
+            byte checksumA = 0;
+            byte checksumB = 0;
+            foreach (byte value in frame.Skip(2))
+            {
+                checksumA += value;
+                checksumB += checksumA;
+            }
+            frame.Add(checksumA);
+            frame.Add(checksumB);
+            return frame.ToArray();
         }
 
         /// <summary>
