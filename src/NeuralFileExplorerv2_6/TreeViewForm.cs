@@ -352,7 +352,7 @@ namespace NeuralFileExplorerv2_6
         /// Resyncs only expanded nodes, depth first; collapsed branches are updated when they next
         /// expand. New entries are added before recursing, and stale ones are removed afterwards
         /// against a fresh listing. A folder deleted since it was expanded keeps its nodes until its
-        /// parent removes it.
+        /// parent removes it, and one that can no longer be listed keeps them as they are.
         /// </summary>
         private void UpdateNodes(TreeNode baseNode)
         {
@@ -368,7 +368,14 @@ namespace NeuralFileExplorerv2_6
 
                 if (info.Exists)
                 {
-                    this.RemoveNodes(baseNode, info.GetDirectories(), info.GetFiles());
+                    try
+                    {
+                        this.RemoveNodes(baseNode, info.GetDirectories(), info.GetFiles());
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        return;
+                    }
                 }
             }
 
