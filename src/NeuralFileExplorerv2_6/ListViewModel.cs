@@ -308,7 +308,7 @@ namespace NeuralFileExplorerv2_6
                             // the sync bytes, class and id. The frame is 6 header bytes, then the
                             // payload, then CK_A and CK_B. A frame cut inside its header counts as
                             // an empty payload, which the bounds check below rejects.
-                            int messageLength = startIdx + gpsPrePayloadBytes <= gpsBytes.Length ? BitConverter.ToUInt16(gpsBytes, startIdx + 4) : 0;
+                            int messageLength = startIdx + gpsPrePayloadBytes <= gpsBytes.Length ? BitConverter.ToUInt16(gpsBytes, startIdx + gpsPayloadLengthIndexStart) : 0;
                             var endMessageIdx = startIdx + gpsPrePayloadBytes + messageLength;
                             // The bounds check rejects a frame whose payload or two checksum bytes
                             // run past the buffer.
@@ -325,7 +325,7 @@ namespace NeuralFileExplorerv2_6
                             // The Fletcher sum runs from the class byte, offset 2, through the end
                             // of the payload. It skips the sync bytes, and only the low byte of
                             // each sum is compared.
-                            for (int j = 2; j < (messageLength + gpsPrePayloadBytes); j++)
+                            for (int j = gpsMessageStartPostConstId; j < (messageLength + gpsPrePayloadBytes); j++)
                             {
                                 CK_A = CK_A + gpsBytes[startIdx + j];
                                 CK_B = CK_B + CK_A;
@@ -827,9 +827,7 @@ namespace NeuralFileExplorerv2_6
             {
                 uint segmentByteType = BitConverter.ToUInt32(headerBytes, byteCounter);
 
-                // The value 4 is matched directly here, where the other methods use the DataTypes
-                // enum.
-                if ((int)Math.Pow(2, segmentByteType) == 4)
+                if ((int)Math.Pow(2, segmentByteType) == (int)DataTypes.Neural)
                 {
                     numBytesLabeledAsNeural = BitConverter.ToUInt32(headerBytes, byteCounter + 8);
                     break;
@@ -885,10 +883,10 @@ namespace NeuralFileExplorerv2_6
                 {
                     throw new Exception("Unable to get metadata");
                 }
-                // Field 3 is treated as a period in microseconds, so 31.25 gives 32000 Hz. A value
-                // of 0 gives infinity.
-                val = 1f / fileEventValues[3] * 1000000f;
-                val2 = (int)fileEventValues[2];
+                // The sampling period is in microseconds, so 31.25 gives 32000 Hz. A value of 0
+                // gives infinity.
+                val = 1f / fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.SamplingPeriod] * 1000000f;
+                val2 = (int)fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.NumberOfChannels];
             }
             return (val, val2);
         }
