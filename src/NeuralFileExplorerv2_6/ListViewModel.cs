@@ -170,7 +170,6 @@ namespace NeuralFileExplorerv2_6
                 }
                 if (fileIdx == (selectedFiles.Count - 1))
                 {
-                    var path = System.IO.Path.ChangeExtension(saveFile, null);
                     if (gpsProcessor.thisGpsType != gpsType.noChecksum)
                     {
                         // All messages come in pairs of start and end, so we will get a straddled ends list and starts list
@@ -256,10 +255,10 @@ namespace NeuralFileExplorerv2_6
                 switch (thisGpsType)
                 {
                     case gpsType.Ubx:
-                        gpsMessageStartIndices = gpsBytes.ToArray().FindSubarray(startGpsMessageUbx);
+                        gpsMessageStartIndices = gpsBytes.FindSubarray(startGpsMessageUbx);
                         break;
                     case gpsType.Nmea:
-                        gpsMessageStartIndices = gpsBytes.ToArray().FindSubarray(startGpsMessageNmea);
+                        gpsMessageStartIndices = gpsBytes.FindSubarray(startGpsMessageNmea);
                         break;
                     default:
                         break;
@@ -275,7 +274,7 @@ namespace NeuralFileExplorerv2_6
                         MessageBox.Show("Ubx does not have an end signifier");
                         break;
                     case gpsType.Nmea:
-                        gpsMessageEndIndices = gpsBytes.ToArray().FindSubarray(endGpsMessageNmea); ;
+                        gpsMessageEndIndices = gpsBytes.FindSubarray(endGpsMessageNmea);
                         break;
                     default:
                         break;
@@ -345,7 +344,7 @@ namespace NeuralFileExplorerv2_6
                         ListViewSourceForm.progressBarForm.Dispose();
                         break;
                     case gpsType.Nmea:
-                        List<int> gpsMessageEndIndicies = gpsBytes.ToArray().FindSubarray(endGpsMessageNmea);
+                        List<int> gpsMessageEndIndicies = gpsBytes.FindSubarray(endGpsMessageNmea);
                         // NMEA has a defined end: The "*"
                         for (int i = 0; i < gpsMessageStartIndices.Count; i++)
                         {
@@ -381,7 +380,7 @@ namespace NeuralFileExplorerv2_6
                                     var msgBytes = gpsBytes.SubArray(startIdx + 1, messageLength);
                                     for (int k = 0; k < msgBytes.Length; k++)
                                     {
-                                        evalCheckA = evalCheckA ^ Convert.ToByte(msgBytes[k]);
+                                        evalCheckA = evalCheckA ^ msgBytes[k];
                                     }
 
                                     string hrA = evalCheckA.ToString("X2");
@@ -875,19 +874,17 @@ namespace NeuralFileExplorerv2_6
         {
             float val;
             int val2;
+            Event_File_Reader_9_0.DllInterfaceFunctions.LoadFiles(new string[] { fileName });
+            float[] fileEventValues = new float[100];
+            int errorCode = Event_File_Reader_9_0.DllInterfaceFunctions.GetFileEventValues(ref fileEventValues);
+            if (errorCode != 0)
             {
-                Event_File_Reader_9_0.DllInterfaceFunctions.LoadFiles(new string[] { fileName });
-                float[] fileEventValues = new float[100];
-                int errorCode = Event_File_Reader_9_0.DllInterfaceFunctions.GetFileEventValues(ref fileEventValues);
-                if (errorCode != 0)
-                {
-                    throw new Exception("Unable to get metadata");
-                }
-                // The sampling period is in microseconds, so 31.25 gives 32000 Hz. A value of 0
-                // gives infinity.
-                val = 1f / fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.SamplingPeriod] * 1000000f;
-                val2 = (int)fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.NumberOfChannels];
+                throw new Exception("Unable to get metadata");
             }
+            // The sampling period is in microseconds, so 31.25 gives 32000 Hz. A value of 0
+            // gives infinity.
+            val = 1f / fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.SamplingPeriod] * 1000000f;
+            val2 = (int)fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.NumberOfChannels];
             return (val, val2);
         }
         private static EventDataFileType GetFileType(string fileName)
