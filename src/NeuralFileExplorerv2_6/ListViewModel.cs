@@ -526,7 +526,7 @@ namespace NeuralFileExplorerv2_6
             var samplingFrequencies = new List<float>(1000);
             var expectedLengthsInMs = new List<int>(1000);
 
-            int channelNum = -1;
+            int fileNumber = -1;
             int currentFileIdx = 0;
             FileMetaData fileLengthRanges = new FileMetaData(0, 0, 0, 0, 0, false, null);
 
@@ -537,25 +537,25 @@ namespace NeuralFileExplorerv2_6
                 // The extension must parse as a FileTypes name, case-insensitive through ToUpper,
                 // and the dot is stripped first. GetFileLengthRange below throws for any extension
                 // that is not in the enum.
-                bool lastDigitIsChannel = Enum.TryParse(thisFile.Extension.TrimStart(new char[] { '.' }).ToUpper(), out FileTypes thisFilesExtensionIsNotAColor);
+                bool extensionIsFileType = Enum.TryParse(thisFile.Extension.TrimStart(new char[] { '.' }).ToUpper(), out FileTypes thisFileType);
                 // All digits anywhere in the part before the first dot are joined into one number.
                 // A name with no digits fails the parse, and that file becomes a group of one.
-                bool nameIsSameAsLast = int.TryParse(new String(thisFile.Name.Split('.')[0].Where(Char.IsDigit).ToArray()), out channelNum);
-                string thisFilesExtensionNoColor = new String(thisFile.Name.Split('.')[0].Where(Char.IsLetter).ToArray());
+                bool nameHasNumber = int.TryParse(new String(thisFile.Name.Split('.')[0].Where(Char.IsDigit).ToArray()), out fileNumber);
+                string thisFileLetters = new String(thisFile.Name.Split('.')[0].Where(Char.IsLetter).ToArray());
 
                 fileLengthRanges = GetFileLengthRange(thisFile);
                 DateTime lastFileWrite = thisFile.LastWriteTime;
-                int lastChannelNum = channelNum;
-                FileTypes lastFileExtensionNoDigit = thisFilesExtensionIsNotAColor;
-                var lastFilesExtensionNoColor = thisFilesExtensionNoColor;
+                int lastFileNumber = fileNumber;
+                FileTypes lastFileType = thisFileType;
+                var lastFileLetters = thisFileLetters;
 
-                bool numberEndingIsDouble = true;
-                bool sameExtensionWithoutNumber = true;
-                bool sameExtensionWithoutColorSubscript = true;
+                bool numberFollowsOn = true;
+                bool sameFileType = true;
+                bool sameLetters = true;
                 bool timeReasonable = true;
 
-                var startChannelIdx = currentFileIdx;
-                if (nameIsSameAsLast)
+                var startFileIdx = currentFileIdx;
+                if (nameHasNumber)
                 {
                     do
                     {
@@ -566,16 +566,16 @@ namespace NeuralFileExplorerv2_6
                         // Restores the previous file's number and extension so that the
                         // comparisons below are made between neighbours, not against the run's
                         // first file.
-                        channelNum = lastChannelNum;
-                        thisFilesExtensionIsNotAColor = lastFileExtensionNoDigit;
+                        fileNumber = lastFileNumber;
+                        thisFileType = lastFileType;
 
-                        var lastFileWriteTimeSpan = thisFile.LastWriteTime;
-                        var lastFileWriteNew = (lastFileWriteTimeSpan - lastFileWrite).TotalSeconds;
+                        var thisFileWrite = thisFile.LastWriteTime;
+                        var secondsSinceLastWrite = (thisFileWrite - lastFileWrite).TotalSeconds;
                         // Two files count as one session only if their write times are as far
                         // apart as the first file's expected length, within the margin. The window
                         // comes from the first file of the run and is not recomputed for later
                         // files.
-                        if ((lastFileWriteNew >= fileLengthRanges.MinLength) & (lastFileWriteNew <= fileLengthRanges.MaxLength))
+                        if ((secondsSinceLastWrite >= fileLengthRanges.MinLength) & (secondsSinceLastWrite <= fileLengthRanges.MaxLength))
                         {
                             timeReasonable = true;
                         }
@@ -583,33 +583,33 @@ namespace NeuralFileExplorerv2_6
                         {
                             timeReasonable = false;
                         }
-                        lastFileWrite = lastFileWriteTimeSpan;
+                        lastFileWrite = thisFileWrite;
 
-                        lastDigitIsChannel = Enum.TryParse(thisFile.Extension.TrimStart(new char[] { '.' }).ToUpper(), out lastFileExtensionNoDigit);
-                        lastChannelNum = -1;
-                        nameIsSameAsLast = int.TryParse(new String(thisFile.Name.Split('.')[0].Where(Char.IsDigit).ToArray()), out lastChannelNum);
-                        lastFilesExtensionNoColor = new String(thisFile.Name.Split('.')[0].Where(Char.IsLetter).ToArray());
+                        extensionIsFileType = Enum.TryParse(thisFile.Extension.TrimStart(new char[] { '.' }).ToUpper(), out lastFileType);
+                        lastFileNumber = -1;
+                        nameHasNumber = int.TryParse(new String(thisFile.Name.Split('.')[0].Where(Char.IsDigit).ToArray()), out lastFileNumber);
+                        lastFileLetters = new String(thisFile.Name.Split('.')[0].Where(Char.IsLetter).ToArray());
 
                         // A run continues only while the digits in the name go up by exactly one.
                         // For example, "rec0005" followed by "rec0006" continues the run, and
                         // "rec0007" after "rec0005" ends it.
-                        numberEndingIsDouble = (lastChannelNum == (channelNum + 1));
-                        sameExtensionWithoutNumber = (thisFilesExtensionIsNotAColor == lastFileExtensionNoDigit);
-                        sameExtensionWithoutColorSubscript = (thisFilesExtensionNoColor == lastFilesExtensionNoColor);
+                        numberFollowsOn = (lastFileNumber == (fileNumber + 1));
+                        sameFileType = (thisFileType == lastFileType);
+                        sameLetters = (thisFileLetters == lastFileLetters);
                         // watch for the one where only the colour number changes
-                        if (nameIsSameAsLast & lastDigitIsChannel & numberEndingIsDouble & timeReasonable & sameExtensionWithoutNumber & sameExtensionWithoutColorSubscript) { continue; }
+                        if (nameHasNumber & extensionIsFileType & numberFollowsOn & timeReasonable & sameFileType & sameLetters) { continue; }
                         else { break; }
 
                     } while (currentFileIdx < sortedFiles.Count);
                 }
                 else { currentFileIdx++; }
 
-                // The group is the inclusive range from startChannelIdx up to the file before
+                // The group is the inclusive range from startFileIdx up to the file before
                 // currentFileIdx.
-                var endChannelIdx = currentFileIdx - 1;
+                var endFileIdx = currentFileIdx - 1;
 
                 var combinedBlocksIndices = new List<int>(5000);
-                for (int i = startChannelIdx; i <= endChannelIdx; i++)
+                for (int i = startFileIdx; i <= endFileIdx; i++)
                 {
                     combinedBlocksIndices.Add(i);
                 }
@@ -627,8 +627,8 @@ namespace NeuralFileExplorerv2_6
             {
                 for (int j = 0; j < blocksToCombineIndices[i].Count; j++)
                 {
-                    int channel = blocksToCombineIndices[i][j];
-                    dataFileType = GetFileType(sortedFiles[channel].Name);
+                    int sortedFileIdx = blocksToCombineIndices[i][j];
+                    dataFileType = GetFileType(sortedFiles[sortedFileIdx].Name);
                     int thisFileIdx = fileIndex;
                     switch (dataFileType)
                     {
@@ -647,7 +647,7 @@ namespace NeuralFileExplorerv2_6
                     }
                     // Channel count, sampling frequency, data types and expected length are
                     // stored per group, from the group's first file.
-                    allFileInfo.Add(new DeuteronFileInfo(sortedFiles[channel], numChannels[i], thisFileIdx, samplingFrequencies[i], types[i], expectedLengthsInMs[i], dataFileType));
+                    allFileInfo.Add(new DeuteronFileInfo(sortedFiles[sortedFileIdx], numChannels[i], thisFileIdx, samplingFrequencies[i], types[i], expectedLengthsInMs[i], dataFileType));
                 }
                 // dataFileType holds the type of the group's last file only. Only groups ending in
                 // a data file advance the tree index, so -1 and -2 entries take no index.
@@ -751,16 +751,16 @@ namespace NeuralFileExplorerv2_6
                     // Event files in DF1 format return zero ranges, so their write-time check uses
                     // a zero-length window.
                     if (GetFileType(fileInfo.Name) != EventDataFileType.Data) { hasMetaData = true; return new FileMetaData(0, 0, 0, 0, 0, hasMetaData, null); }
-                    (samplingFrequency, numChanels) = SetBlockFormatMetaData(fileInfo.FullName);
-                    var byteArray = GetHeaderBytes(fileInfo.FullName);
-                    numNeuralBytes = GetNumNeuralBytes(byteArray, totalBytesInFile);
-                    dataTypesPresent = GetDataTypesPresent(byteArray);
+                    (samplingFrequency, numChanels) = GetBlockFormatMetaData(fileInfo.FullName);
+                    var df1HeaderBytes = GetHeaderBytes(fileInfo.FullName);
+                    numNeuralBytes = GetNumNeuralBytes(df1HeaderBytes, totalBytesInFile);
+                    dataTypesPresent = GetDataTypesPresent(df1HeaderBytes);
                     break;
                 case FileTypes.XF1:
-                    (samplingFrequency, numChanels) = SetBlockFormatMetaData(fileInfo.FullName);
-                    var byteArray2 = GetHeaderBytes(fileInfo.FullName);
-                    numNeuralBytes = GetNumNeuralBytes(byteArray2, totalBytesInFile);
-                    dataTypesPresent = GetDataTypesPresent(byteArray2);
+                    (samplingFrequency, numChanels) = GetBlockFormatMetaData(fileInfo.FullName);
+                    var xf1HeaderBytes = GetHeaderBytes(fileInfo.FullName);
+                    numNeuralBytes = GetNumNeuralBytes(xf1HeaderBytes, totalBytesInFile);
+                    dataTypesPresent = GetDataTypesPresent(xf1HeaderBytes);
                     break;
                 default:
                     break;
@@ -770,13 +770,13 @@ namespace NeuralFileExplorerv2_6
             // Example: a 64,000,000 byte DT2 file at 32000 Hz and 32 channels gives 64000000 /
             // 2048000 = 31.25 s. Zero channels or rate gives a float infinity or NaN here rather
             // than an exception.
-            float bytesInASecond = numNeuralBytes / (samplingFrequency * numChanels * 2);
+            float lengthInSeconds = numNeuralBytes / (samplingFrequency * numChanels * 2);
             int errorBars = 2; // in seconds, margin for when a recording is determined to start at a differrent time than expected
             // The int cast truncates before the margin is applied. In the 31.25 s example this
             // gives a window of 29 to 33 s, and ExpectedLengthInMs becomes 31250.
-            int minLength = (int)bytesInASecond - errorBars;
+            int minLength = (int)lengthInSeconds - errorBars;
             int maxLength = minLength + 2 * errorBars;
-            return new FileMetaData(minLength, maxLength, numChanels, (int)(bytesInASecond * 1000), samplingFrequency, hasMetaData, dataTypesPresent);
+            return new FileMetaData(minLength, maxLength, numChanels, (int)(lengthInSeconds * 1000), samplingFrequency, hasMetaData, dataTypesPresent);
 
         }
 
@@ -870,10 +870,10 @@ namespace NeuralFileExplorerv2_6
             }
         }
 
-        private static (float samplingFrequency, int numNeuralChannels) SetBlockFormatMetaData(string fileName)
+        private static (float samplingFrequency, int numNeuralChannels) GetBlockFormatMetaData(string fileName)
         {
-            float val;
-            int val2;
+            float samplingFrequency;
+            int numNeuralChannels;
             Event_File_Reader_9_0.DllInterfaceFunctions.LoadFiles(new string[] { fileName });
             float[] fileEventValues = new float[100];
             int errorCode = Event_File_Reader_9_0.DllInterfaceFunctions.GetFileEventValues(ref fileEventValues);
@@ -883,9 +883,9 @@ namespace NeuralFileExplorerv2_6
             }
             // The sampling period is in microseconds, so 31.25 gives 32000 Hz. A value of 0
             // gives infinity.
-            val = 1f / fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.SamplingPeriod] * 1000000f;
-            val2 = (int)fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.NumberOfChannels];
-            return (val, val2);
+            samplingFrequency = 1f / fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.SamplingPeriod] * 1000000f;
+            numNeuralChannels = (int)fileEventValues[(int)Event_File_Reader_9_0.FileStartParams.NumberOfChannels];
+            return (samplingFrequency, numNeuralChannels);
         }
         private static EventDataFileType GetFileType(string fileName)
         {
